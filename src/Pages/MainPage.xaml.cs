@@ -79,7 +79,7 @@ namespace DemoProb.Pages
 
             foreach (Service Service in listBoxItems)
             {
-                if (myService.Discount != null)
+                if (myService.Discount > 0)
                     textBlock.Text = string.Format("* скидка {0}%", myService.Discount * 100);
                 else 
                     textBlock.Text = "";
@@ -97,9 +97,8 @@ namespace DemoProb.Pages
 
             foreach (Service Service in listBoxItems)
             {
-                // The struck-through original price appears whenever Discount is non-null, even
-                // when it is zero.
-                if (myService.Discount != null)
+                // The struck-through original price appears only for a discount above zero.
+                if (myService.Discount > 0)
                 {
                     textBlock.Text = string.Format("{0} ", (int)myService.Cost);
                     textBlock.TextDecorations = TextDecorations.Strikethrough;
@@ -130,6 +129,9 @@ namespace DemoProb.Pages
             ListServices.ItemsSource = null;
             // The list is requeried from the context so that edits made in the window show up.
             ListServices.ItemsSource = BaseClass.BaseSchool.Service.ToList();
+            SortCost1.IsEnabled = true;
+            SortCost2.IsEnabled = true;
+            CountText();
         }
 
         private void Delete_Click(object sender, RoutedEventArgs e)
@@ -165,7 +167,7 @@ namespace DemoProb.Pages
                         MessageBox.Show("Услуга удалена", "Уведомление", MessageBoxButton.OK, MessageBoxImage.Information);
 
                         ListServices.ItemsSource = null;
-                        ListServices.ItemsSource = BaseClass.BaseSchool.Service.ToList();
+                        ListServices.ItemsSource = listBoxItems = listSearchItems = BaseClass.BaseSchool.Service.ToList();
                         CountText();
                     }
                     break;
@@ -219,8 +221,8 @@ namespace DemoProb.Pages
             else if (Filter.SelectedItem == oneFilter)
             {
                 // Lower bounds are inclusive and upper bounds exclusive, so 0.05 falls in the
-                // second range. A null Discount compares false and matches no range.
-                listBoxItems = listSearchItems.Where(x => x.Discount < 0.05).ToList();
+                // second range. A null Discount falls in the first range, and 1.0 in the last.
+                listBoxItems = listSearchItems.Where(x => x.Discount == null || x.Discount < 0.05).ToList();
             }
             else if (Filter.SelectedItem == twoFilter)
             {
@@ -236,7 +238,7 @@ namespace DemoProb.Pages
             }
             else if (Filter.SelectedItem == fiveFilter)
             {
-                listBoxItems = listSearchItems.Where(x => x.Discount >= 0.70 && x.Discount < 1.0).ToList();
+                listBoxItems = listSearchItems.Where(x => x.Discount >= 0.70 && x.Discount <= 1.0).ToList();
             }
             // Clearing both radios drops any sort, because the new list is shown unsorted.
             SortCost1.IsChecked = false;
@@ -248,11 +250,11 @@ namespace DemoProb.Pages
 
         private void ThrowOff_Click(object sender, RoutedEventArgs e)
         {
-            listBoxItems = BaseClass.BaseSchool.Service.ToList();
+            listBoxItems = listSearchItems = BaseClass.BaseSchool.Service.ToList();
             SortCost1.IsChecked = false;
             SortCost2.IsChecked = false;
             // This assignment raises Filter_SelectionChanged. That handler sets listBoxItems back
-            // to listSearchItems, which was already reassigned on the line above.
+            // to listSearchItems, which was reassigned on the line above too.
             Filter.SelectedItem = All;
 
             ListServices.ItemsSource = listBoxItems;
@@ -298,7 +300,7 @@ namespace DemoProb.Pages
         private void Wind_Closed(object sender, EventArgs e)
         {
             ListServices.ItemsSource = null;
-            ListServices.ItemsSource = BaseClass.BaseSchool.Service.ToList();
+            ListServices.ItemsSource = listBoxItems = listSearchItems = BaseClass.BaseSchool.Service.ToList();
             CountText();
         }
 
