@@ -81,8 +81,8 @@ namespace DemoProb.WindowW
                         {
                             hourEnd -= 24;
                         }
-                        // Minutes are not zero-padded, so 12:05 shows as 12:5.
-                        clockTimeEnd.Text = $"{hourEnd}:{minutesEnd}";
+                        // Minutes are zero-padded, so 12:05 shows as 12:05, not 12:5.
+                        clockTimeEnd.Text = $"{hourEnd}:{minutesEnd:00}";
                     }
                 }
             }
@@ -112,7 +112,7 @@ namespace DemoProb.WindowW
             {
                 MessageBox.Show("Указано неверное время", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            else if ((Convert.ToInt32(clockTimeStart.Text) > 18 || Convert.ToInt32(clockTimeStart.Text) < 9) || Convert.ToInt32(hourEnd) >= 18 && Convert.ToInt32(minutesEnd) > 0)
+            else if ((Convert.ToInt32(clockTimeStart.Text) > 18 || Convert.ToInt32(clockTimeStart.Text) < 9) || Convert.ToInt32(hourEnd) * 60 + Convert.ToInt32(minutesEnd) > 18 * 60)
             {
                 MessageBox.Show("Рабочий день с 9 до 18. Укажите время, согласно графику работы.", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
             }
@@ -130,16 +130,12 @@ namespace DemoProb.WindowW
                     MessageBox.Show("Введен некорректный номер", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
                 else
                 {
-                    // This relies on the current culture printing the date as day.month.year, then
-                    // a space and the time. date[2] still carries the time, hence the second
-                    // split.
-                    string[] date = Calendar.SelectedDate.ToString().Split('.');
-                    string[] year = date[2].Split(' ');
+                    DateTime date = Calendar.SelectedDate.Value;
                     ClientService clientService = new ClientService()
                     {
                         ClientID = client.ID,
                         ServiceID = service.ID,
-                        StartTime = new DateTime(Convert.ToInt32(year[0]), Convert.ToInt32(date[1]), Convert.ToInt32(date[0]), Convert.ToInt32(clockTimeStart.Text), Convert.ToInt32(minTimeStart.Text), 0),
+                        StartTime = new DateTime(date.Year, date.Month, date.Day, Convert.ToInt32(clockTimeStart.Text), Convert.ToInt32(minTimeStart.Text), 0),
                         Comment = Email.Text + "," + PhoneNumber.Text
                     };
                     BaseClass.BaseSchool.ClientService.Add(clientService);
