@@ -108,7 +108,7 @@ namespace DemoProb.WindowW
             }
             else
             
-            if ((Convert.ToInt32(clockTimeStart.Text) >= 24) || Convert.ToInt32(minTimeStart.Text) >= 60)
+            if (!int.TryParse(clockTimeStart.Text, out int hourStart) || !int.TryParse(minTimeStart.Text, out int minStart) || hourStart >= 24 || minStart >= 60)
             {
                 MessageBox.Show("Указано неверное время", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
             }

@@ -25,12 +25,16 @@ namespace DemoProb.WindowW
             timer.Start();
             timer.Interval = new TimeSpan(0, 0, 10);
             timer.Tick += Timer_Tick;
+            // Closing the window stops the timer and detaches it, so the closed window is released.
+            Closed += (s, e) => { timer.Stop(); timer.Tick -= Timer_Tick; };
             // An ascending sort followed by Reverse lists the latest StartTime first.
             ListClientService.ItemsSource = clientServices.OrderBy(x => x.StartTime).Reverse();
         }
 
         private void Timer_Tick(object sender, EventArgs e)
         {
+            // The timer pauses while the modal box is shown and restarts after it, so boxes do not pile up.
+            timer.Stop();
             clientServices = BaseClass.BaseSchool.ClientService.ToList();
             // Clearing the source first rebuilds every row. The Loaded handlers then rerun, so the
             // countdown and colours are recomputed, since they are set only on Loaded.
