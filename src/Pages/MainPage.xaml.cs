@@ -33,16 +33,16 @@ namespace DemoProb.Pages
             CountText();
         }
 
-        private void Border_Loaded(object sender, RoutedEventArgs e)
+        private void Grid_Loaded(object sender, RoutedEventArgs e)
         {
-            Grid brd = (Grid)sender;
+            Grid grid = (Grid)sender;
 
-            Service prod = BaseClass.BaseSchool.Service.FirstOrDefault(x => x.ID.ToString() == brd.Uid);
+            Service service = BaseClass.BaseSchool.Service.FirstOrDefault(x => x.ID.ToString() == grid.Uid);
 
             // Only a discount above zero tints the row. A null or zero discount keeps the default
             // background.
-            if (prod.Discount >0 && prod.Discount != null)
-                brd.Background = (Brush)new BrushConverter().ConvertFrom("#FFE7FABF");
+            if (service.Discount >0 && service.Discount != null)
+                grid.Background = (Brush)new BrushConverter().ConvertFrom("#FFE7FABF");
         }
 
 
@@ -54,7 +54,7 @@ namespace DemoProb.Pages
             int id = Convert.ToInt32(textBlock.Uid);
 
 
-            Service myService = BaseClass.BaseSchool.Service.FirstOrDefault((x => x.ID == id));
+            Service myService = BaseClass.BaseSchool.Service.FirstOrDefault(x => x.ID == id);
 
             foreach (Service Service in listBoxItems)
             {
@@ -75,7 +75,7 @@ namespace DemoProb.Pages
             int id = Convert.ToInt32(textBlock.Uid);
 
 
-            Service myService = BaseClass.BaseSchool.Service.FirstOrDefault((x => x.ID == id));
+            Service myService = BaseClass.BaseSchool.Service.FirstOrDefault(x => x.ID == id);
 
             foreach (Service Service in listBoxItems)
             {
@@ -93,7 +93,7 @@ namespace DemoProb.Pages
             int id = Convert.ToInt32(textBlock.Uid);
 
 
-            Service myService = BaseClass.BaseSchool.Service.FirstOrDefault((x => x.ID == id));
+            Service myService = BaseClass.BaseSchool.Service.FirstOrDefault(x => x.ID == id);
 
             foreach (Service Service in listBoxItems)
             {
@@ -147,20 +147,20 @@ namespace DemoProb.Pages
 
                     // Deletion is refused if any ClientService row references this service.
                     // Scanning stops at the first match.
-                    var client = BaseClass.BaseSchool.ClientService.ToList();
-                    int result2 = 0;
+                    var clientServices = BaseClass.BaseSchool.ClientService.ToList();
+                    int bookings = 0;
 
-                    foreach (var item in client)
+                    foreach (var item in clientServices)
                     {
                         if(item.ServiceID == service.ID)
                         {
                             MessageBox.Show("На данную услугу еще остались записи. Услуга не может быть удалена", "Уведомление", MessageBoxButton.OK, MessageBoxImage.Information);
-                            result2 += 1;
+                            bookings += 1;
                             break;
                         }
                     }
 
-                    if (result2 == 0)
+                    if (bookings == 0)
                     {
                         BaseClass.BaseSchool.Service.Remove(service);
                         BaseClass.BaseSchool.SaveChanges();
