@@ -33,7 +33,7 @@ namespace DemoProb.WindowW
             else
                 CostService.Text += $"{(int)((double)service.Cost - ((double)service.Cost * (double)service.Discount))} р.";
             // Integer division drops any spare seconds, so 5430 s shows as 90 minutes.
-            DurationService.Text += $"{Convert.ToInt32(service.DurationInSeconds / 60)} минут";
+            DurationService.Text += $"{service.DurationInSeconds / 60} минут";
         }
         private void Timer_Tick(object sender, EventArgs e)
         {
@@ -57,7 +57,7 @@ namespace DemoProb.WindowW
             {
                 if (clockTimeStart.Text != string.Empty || minTimeStart.Text != string.Empty)
                 {
-                    if ((Convert.ToInt32(clockTimeStart.Text) >= 24) || Convert.ToInt32(minTimeStart.Text) >= 60)
+                    if (Convert.ToInt32(clockTimeStart.Text) >= 24 || Convert.ToInt32(minTimeStart.Text) >= 60)
                     {
                         MessageBox.Show("Неверная дата", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
                     }
@@ -71,13 +71,13 @@ namespace DemoProb.WindowW
                         minutesEnd = Convert.ToInt32(minTimeStart.Text) + min;
                         // Both minute parts are under 60, so one carry is enough: 10:45 plus 1:30
                         // gives 11:75, which becomes 12:15.
-                        if (!((minutesEnd < 60)))
+                        if (minutesEnd >= 60)
                         {
                             hourEnd += 1;
                             minutesEnd -= 60;
                         }
                         // Wraps past midnight, so 23:00 plus 2 h gives 1:00.
-                        if (!((hourEnd < 24)))
+                        if (hourEnd >= 24)
                         {
                             hourEnd -= 24;
                         }
@@ -102,17 +102,15 @@ namespace DemoProb.WindowW
         {
             Regex regexEmail = new Regex(@"^[A-Za-z0-9._%+-]+@[A-Za-z0-9.-]+\.[A-Za-z]{2,}$");
             Regex regexPhone = new Regex(@"^\+?[1-9][0-9]{8,14}$");
-            if (!(regexEmail.IsMatch(Email.Text)))
+            if (!regexEmail.IsMatch(Email.Text))
             {
                 MessageBox.Show("Введена некорректная почта", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            else
-            
-            if (!int.TryParse(clockTimeStart.Text, out int hourStart) || !int.TryParse(minTimeStart.Text, out int minStart) || hourStart >= 24 || minStart >= 60)
+            else if (!int.TryParse(clockTimeStart.Text, out int hourStart) || !int.TryParse(minTimeStart.Text, out int minStart) || hourStart >= 24 || minStart >= 60)
             {
                 MessageBox.Show("Указано неверное время", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            else if ((Convert.ToInt32(clockTimeStart.Text) > 18 || Convert.ToInt32(clockTimeStart.Text) < 9) || Convert.ToInt32(hourEnd) * 60 + Convert.ToInt32(minutesEnd) > 18 * 60)
+            else if (hourStart > 18 || hourStart < 9 || hourEnd * 60 + minutesEnd > 18 * 60)
             {
                 MessageBox.Show("Рабочий день с 9 до 18. Укажите время, согласно графику работы.", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
             }
@@ -126,7 +124,7 @@ namespace DemoProb.WindowW
                     MessageBox.Show("Выбрана неверная дата", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
                 else if (Calendar.SelectedDate.Value.Date == DateTime.Today)
                     MessageBox.Show("На сегодня записаться нельзя", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
-                else if (!(regexPhone.IsMatch(PhoneNumber.Text)))
+                else if (!regexPhone.IsMatch(PhoneNumber.Text))
                     MessageBox.Show("Введен некорректный номер", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
                 else
                 {
@@ -135,7 +133,7 @@ namespace DemoProb.WindowW
                     {
                         ClientID = client.ID,
                         ServiceID = service.ID,
-                        StartTime = new DateTime(date.Year, date.Month, date.Day, Convert.ToInt32(clockTimeStart.Text), Convert.ToInt32(minTimeStart.Text), 0),
+                        StartTime = new DateTime(date.Year, date.Month, date.Day, hourStart, minStart, 0),
                         Comment = Email.Text + "," + PhoneNumber.Text
                     };
                     BaseClass.BaseSchool.ClientService.Add(clientService);
